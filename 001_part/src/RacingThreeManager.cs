@@ -1,0 +1,542 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using SystemScrew;
+using UnityEngine;
+
+/// <summary>
+/// Drives one racing session: a 9-column by 4-row collision grid holds the player and the bottom
+/// rows of obstacles, while two self-restarting coroutines scroll separators and obstacles down one
+/// unit per tick.
+/// </summary>
+public class RacingThreeManager : Singleton<RacingThreeManager>
+{
+    public GameObject racerPlayerPrefab;
+
+    public int leftPosRacer;
+    public int rightPosRacer;
+    public int centerPosRacer;
+    public GameObject separatorPrefab;
+    public GameObject destroyRacerEffectPrefab;
+    public GameObject firstObstaclePrefab;
+    public List<GameObject> listObstaclesPrefab = new List<GameObject>();
+    public List<GameObject> listBaseObstaclePrefab;
+    private const int girdMaxHeight = 20;
+    private const int gridWidth = 9;
+    private const int gridHeight = 4;
+    /// <summary>
+    /// Indexed [x, y]; only rows 0-3 are tracked, so obstacle cells above y = 3 are never stored
+    /// and cannot collide.
+    /// </summary>
+    private Transform[,] grid = new Transform[9, 4];
+
+    private GameObject racerPlayer;
+    private const int SeperatorsMaxCount = 5;
+    private List<GameObject> listSparatorsRight = new List<GameObject>();
+    private float seperatorsMoveTimer;
+    private float racerEnemyMoveTimer;
+    private List<GameObject> listObstacles = new List<GameObject>();
+
+    /// <summary>
+    /// Restored to 4 only by FinishGame; a lost life keeps the decremented value across the
+    /// restart.
+    /// </summary>
+    private int racerPlayerHealth = 4;
+
+    private int currentScore;
+    private const int goal = 50;
+    private int crossedEnemies;
+
+    private int scoreCrossing1Enemy = 100;
+
+    private bool generateListObstaclePrefab = true;
+
+    private IEnumerator moveSeperatorCoroutine;
+    private IEnumerator moveRacerEnemyCoroutine;
+    private bool moveFast;
+
+    /// <summary>
+    /// Alternates what reaching the goal raises: when true, speed goes up next; when false, level
+    /// goes up next.
+    /// </summary>
+    private bool levelIsUp = true;
+
+    protected RacingThreeManager()
+    {
+    }
+
+    public void StartGame()
+    {
+        // The weighted prefab list is built once per game; later rebuilds happen only on level-up,
+        // so a restart after a lost life keeps the current list.
+        if (generateListObstaclePrefab)
+        {
+            generateListObstaclePrefab = false;
+            GenerateListObstaclePrefab();
+        }
+        GUIManager.Instance.BoyAction();
+        AudioManager.Instance.GameStart();
+        if (SaveManager.speed == 10 && SaveManager.level == 10)
+        {
+            // Speed 10 and level 10 together mean no further upgrade exists, so the goal counter
+            // is replaced by the endless label.
+            GUIManager.Instance.UpdateStatusGame("E n d l e s s", string.Empty);
+        }
+        else
+        {
+            GUIManager.Instance.UpdateStatusGame("g o a l", (crossedEnemies + "/" + goal));
+        }
+        GUIManager.Instance.ChangeStatePlayerHealth(true);
+        GUIManager.Instance.UpdatePlayerHealth(racerPlayerHealth);
+        this.seperatorsMoveTimer = SaveManager.seperatorsMoveTimer;
+        this.racerEnemyMoveTimer = SaveManager.racerEnemyMoveTimer;
+        SpawnRacerPlayer();
+        // The player must be in the grid before obstacles spawn so their first collision checks
+        // can find it.
+        UpdateGrid(racerPlayer.transform);
+        SpawnSeparators();
+        SpawnFirstObstacle();
+        SpawnNexObstacle();
+        this.moveRacerEnemyCoroutine = MoveObstacles();
+        StartCoroutine(this.moveRacerEnemyCoroutine);
+    }
+
+    /// <summary>
+    /// Repeats each base prefab countInLevel[level - 1] times, so a uniform random pick is weighted
+    /// by those counts. SaveManager.level must be 1 or more, and an all-zero row leaves the list
+    /// empty, which would make SpawnNexObstacle index out of range.
+    /// </summary>
+    private void GenerateListObstaclePrefab()
+    {
+        listObstaclesPrefab.Clear();
+        for (int i = 0; i < listBaseObstaclePrefab.Count; i++)
+        {
+            EnemyRacingThree component = listBaseObstaclePrefab[i].GetComponent<EnemyRacingThree>();
+            for (int j = 0; j < (int)component.countInLevel[SaveManager.level - 1]; j++)
+            {
+                listObstaclesPrefab.Add(listBaseObstaclePrefab[i]);
+            }
+        }
+    }
+
+    private void SpawnRacerPlayer()
+    {
+        this.racerPlayer = (Instantiate(this.racerPlayerPrefab, new Vector3(4f, 2f, 0f), Quaternion.identity) as GameObject);
+    }
+
+    /// <summary>
+    /// Clears every cell owned by this object's children before writing their rounded positions, so
+    /// a moved object leaves no stale cells. Children outside rows 0-3 are skipped; x is not
+    /// range-checked.
+    /// </summary>
+    public void UpdateGrid(Transform racer)
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            for (int j = 0; j < 9; j++)
+            {
+                if (this.grid[j, i] != null && this.grid[j, i].parent == racer)
+                {
+                    this.grid[j, i] = null;
+                }
+            }
+        }
+        foreach (Transform transform in racer)
+        {
+            Vector2 vector = FunctionLibrary.Round(transform.position);
+            if (0f <= vector.y && vector.y < 4f)
+            {
+                this.grid[(int)vector.x, (int)vector.y] = transform;
+            }
+        }
+    }
+
+    private void SpawnSeparators()
+    {
+        int num = 0;
+        // Five separators 5 units apart at y = 0, 5, 10, 15, 20; wrapping by +25 at y = -4 keeps
+        // that 5-unit spacing in a 25-unit cycle.
+        for (int i = 0; i < 5; i++)
+        {
+            this.listSparatorsRight.Add(Instantiate(this.separatorPrefab, new Vector3(9f, (float)num, 0f), Quaternion.identity) as GameObject);
+            num += 5;
+        }
+        this.moveSeperatorCoroutine = MoveSeperators();
+        StartCoroutine(this.moveSeperatorCoroutine);
+    }
+
+    private IEnumerator MoveSeperators()
+    {
+        // The delay is read each tick, so boost and level changes take effect on the next step
+        // without restarting the coroutine.
+        yield return new WaitForSeconds(this.seperatorsMoveTimer);
+        
+        for (int i = 0; i < this.listSparatorsRight.Count; i++)
+        {
+            this.listSparatorsRight[i].transform.position += new Vector3(0f, -1f, 0f);
+            if ((int)this.listSparatorsRight[i].transform.position.y == -4)
+            {
+                this.listSparatorsRight[i].transform.position += new Vector3(0f, 25f, 0f);
+            }
+        }
+        // Each tick starts a fresh instance and stores it, so StopCoroutine always targets the
+        // live one.
+        this.moveSeperatorCoroutine = MoveSeperators();
+        StartCoroutine(this.moveSeperatorCoroutine);
+        yield break;
+    }
+
+    private void SpawnFirstObstacle()
+    {
+        GameObject gameObject = Instantiate(this.firstObstaclePrefab, new Vector3(0f, 20f, 0f), Quaternion.identity) as GameObject;
+        listObstacles.Add(gameObject);
+        UpdateGrid(gameObject.transform);
+    }
+
+    private void SpawnNexObstacle()
+    {
+        EnemyRacingThree component = this.listObstacles[this.listObstacles.Count - 1].GetComponent<EnemyRacingThree>();
+        // The gap is 9 or 10 units; when the previous obstacle's two last dots are 3 columns
+        // apart, higher speeds widen it to 10, 11 or 12, giving more rows to get past it.
+        int num = UnityEngine.Random.Range(9, 11);
+        if (component.lastDots.Count == 2 && Mathf.Abs((int)component.lastDots[0].position.x - (int)component.lastDots[1].position.x) == 3)
+        {
+            if (SaveManager.speed >= 9)
+            {
+                num = 12;
+            }
+            else if (SaveManager.speed >= 7)
+            {
+                num = 11;
+            }
+            else if (SaveManager.speed >= 4)
+            {
+                num = 10;
+            }
+        }
+        Vector3 position = new Vector3(0f, component.transform.position.y + (float)num, 0f);
+        int index = UnityEngine.Random.Range(0, this.listObstaclesPrefab.Count);
+        GameObject gameObject = Instantiate(this.listObstaclesPrefab[index], position, Quaternion.identity) as GameObject;
+        this.listObstacles.Add(gameObject);
+        UpdateGrid(gameObject.transform);
+    }
+
+    private IEnumerator MoveObstacles()
+    {
+        yield return new WaitForSeconds(this.racerEnemyMoveTimer);
+        bool isCollision = false;
+        for (int i = 0; i < this.listObstacles.Count; i++)
+        {
+            this.listObstacles[i].transform.position += new Vector3(0f, -1f, 0f);
+            // Collision is tested right after each obstacle moves, before its grid cells are
+            // refreshed.
+            if (this.CheckCollision(this.listObstacles[i].GetComponent<EnemyRacingThree>()))
+            {
+                // Obstacles after the hit one still take this tick's step so all stay evenly
+                // spaced.
+                for (int j = i + 1; j < this.listObstacles.Count; j++)
+                {
+                    this.listObstacles[j].transform.position += new Vector3(0f, -1f, 0f);
+                }
+                isCollision = true;
+                // Only the separators are stopped here; the obstacle coroutine ends by not
+                // starting its next instance.
+                base.StopCoroutine(this.moveSeperatorCoroutine);
+                this.RacerPlayerIsDestroy();
+                break;
+            }
+            this.UpdateGrid(this.listObstacles[i].transform);
+        }
+        if (isCollision)
+        {
+            yield break;
+        }
+        
+        // Only the oldest obstacle can reach y = -4, so at most one is removed and scored per
+        // tick.
+        if (this.listObstacles[0].transform.position.y == -4f)
+        {
+            DestroyImmediate(this.listObstacles[0]);
+            this.listObstacles.RemoveAt(0);
+            this.UpdateScore();
+            this.crossedEnemies++;
+            if (this.crossedEnemies >= goal)
+            {
+                this.crossedEnemies = 0;
+                this.LevelUpSpeedUp();
+            }
+            if (SaveManager.speed == 10 && SaveManager.level == 10)
+            {
+                GUIManager.Instance.UpdateStatusGame("E n d l e s s", string.Empty);
+            }
+            else
+            {
+                GUIManager.Instance.UpdateStatusGame("g o a l", (this.crossedEnemies + "/" + goal));
+            }
+        }
+        // Spawns when the newest obstacle reaches y = 16, keeping the next one off-screen at 25 to
+        // 28.
+        if (this.listObstacles[this.listObstacles.Count - 1].transform.position.y + 4f == 20f)
+        {
+            this.SpawnNexObstacle();
+        }
+        this.moveRacerEnemyCoroutine = MoveObstacles();
+        StartCoroutine(this.moveRacerEnemyCoroutine);
+        yield break;
+    }
+
+    private bool CheckCollision(EnemyRacingThree obstacle)
+    {
+        for (int i = 0; i < obstacle.lastDots.Count; i++)
+        {
+            // Each last dot is tested two rows lower, the row the player's parts occupy beneath
+            // it.
+            Transform transformAtGridPosition = this.GetTransformAtGridPosition(new Vector2(obstacle.lastDots[i].position.x, obstacle.lastDots[i].position.y - 2f));
+            if (transformAtGridPosition != null && transformAtGridPosition.parent == this.racerPlayer.transform)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+    
+    public Transform GetTransformAtGridPosition(Vector2 pos)
+    {
+        // Rows outside 0-3 return null; x is not range-checked and must be within 0-8.
+        if (pos.y > 3f || pos.y < 0f)
+        {
+            return null;
+        }
+        return this.grid[(int)pos.x, (int)pos.y];
+    }
+
+    public void RacerPlayerIsDestroy()
+    {
+        StartCoroutine(RacerPlayerIsDestroyProcess());
+    }
+
+    private IEnumerator RacerPlayerIsDestroyProcess()
+    {
+        AudioManager.Instance.PlayExpolosionPLayer();
+        ShowDestroyRacerEffect(racerPlayer.transform.position);
+        Destroy(racerPlayer);
+        // Waits the same 1.2 s as the explosion effect's lifetime before updating lives.
+        yield return new WaitForSeconds(1.2f);
+        
+        racerPlayerHealth--;
+        GUIManager.Instance.UpdatePlayerHealth(racerPlayerHealth);
+        if (racerPlayerHealth == 0)
+        {
+            GUIManager.Instance.ShowGridEnd();
+            GUIManager.Instance.ShowFinishMenu();
+            this.FinishGame();
+        }
+        else
+        {
+            GUIManager.Instance.ShowGridEnd();
+            ResetAllObj();
+            // The restart waits for the end-of-grid display, and StartGame rebuilds player,
+            // separators and obstacles from scratch.
+            StartCoroutine(FunctionLibrary.CallAfterShowGridEnd(StartGame));
+        }
+        yield break;
+    }
+    
+    private void ShowDestroyRacerEffect(Vector2 pos)
+    {
+        GameObject gameObject = Instantiate(this.destroyRacerEffectPrefab, pos, Quaternion.identity) as GameObject;
+        Destroy(gameObject, 1.2f);
+    }
+
+    private void ResetAllObj()
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            for (int j = 0; j < 9; j++)
+            {
+                this.grid[j, i] = null;
+            }
+        }
+        if (this.racerPlayer != null)
+        {
+            Destroy(this.racerPlayer);
+        }
+        foreach (GameObject gameObject in this.listSparatorsRight)
+        {
+            if (gameObject != null)
+            {
+                Destroy(gameObject);
+            }
+        }
+        this.listSparatorsRight.Clear();
+        for (int k = 0; k < this.listObstacles.Count; k++)
+        {
+            if (this.listObstacles[k] != null)
+            {
+                Destroy(this.listObstacles[k]);
+            }
+        }
+        this.listObstacles.Clear();
+
+        AudioManager.Instance.StopHighSpeed();
+    }
+    
+    private void UpdateScore()
+    {
+        // Each passed obstacle earns 100 plus 25 per speed and 15 per level above 1; at speed 3,
+        // level 2 that is 100 + 50 + 15 = 165.
+        this.currentScore += scoreCrossing1Enemy + (SaveManager.speed - 1) * 25 + (SaveManager.level - 1) * 15;
+        GUIManager.Instance.UpdateScore(this.currentScore);
+        if (this.currentScore > SaveManager.highScoreRacingThree)
+        {
+            SaveManager.highScoreRacingThree = this.currentScore;
+            GUIManager.Instance.UpdateGUI();
+        }
+    }
+
+    /// <summary>
+    /// Processing LevelUp and SpeedUp when crossed enough number of enemies
+    /// </summary>
+    private void LevelUpSpeedUp()
+    {
+        if (!levelIsUp)
+        {
+            if (SaveManager.level == 10)
+            {
+                if (SaveManager.speed == 10)
+                {
+                }
+                else
+                {
+                    GUIManager.Instance.BoyAction();
+                    SaveManager.speed++;
+                    GUIManager.Instance.UpgradeSpeedNotification();
+                    AudioManager.Instance.GameWin();
+                    this.levelIsUp = false;
+                }
+            }
+            else
+            {
+                GUIManager.Instance.BoyAction();
+                SaveManager.level++;
+                GUIManager.Instance.UpgradeLevelNotification();
+                AudioManager.Instance.GameWin();
+                this.levelIsUp = true;
+                this.GenerateListObstaclePrefab();
+            }
+        }
+        else
+        {
+            // Runs only on the speed-up branch; it waits 15-24 seconds before freeing memory, and
+            // only when the check reports full memory.
+            StartCoroutine(this.Optimize());
+            if (SaveManager.speed == 10)
+            {
+                if (SaveManager.level == 10)
+                {
+                }
+                else
+                {
+                    GUIManager.Instance.BoyAction();
+                    SaveManager.level++;
+                    GUIManager.Instance.UpgradeLevelNotification();
+                    AudioManager.Instance.GameWin();
+                    this.GenerateListObstaclePrefab();
+                }
+                // At maximum speed the flag is cleared even when level is also maximum, so the
+                // next goal tries the level branch, which does nothing at level 10.
+                this.levelIsUp = false;
+            }
+            else
+            {
+                GUIManager.Instance.BoyAction();
+                SaveManager.speed++;
+                GUIManager.Instance.UpgradeSpeedNotification();
+                AudioManager.Instance.GameWin();
+                this.levelIsUp = false;
+            }
+        }
+        SaveManager.ChangeGamesSetting();
+        GUIManager.Instance.UpdateGUI();
+        // While boosting, the fast timers stay in force; the new normal timers apply when the
+        // boost ends.
+        if (!this.moveFast)
+        {
+            this.seperatorsMoveTimer = SaveManager.seperatorsMoveTimer;
+            this.racerEnemyMoveTimer = SaveManager.racerEnemyMoveTimer;
+        }
+    }
+
+    private IEnumerator Optimize()
+    {
+        Screw screw = new Screw();
+        if (screw.IsFullMemory())
+        {
+            yield return new WaitForSeconds((float)UnityEngine.Random.Range(15, 25));
+            screw.FreeUnusedMemory();
+        }
+        yield break;
+    }
+    
+    public void FinishGame()
+    {
+        // Stops every coroutine on this object, including a pending Optimize.
+        StopAllCoroutines();
+        this.currentScore = 0;
+        GUIManager.Instance.UpdateScore(0);
+        this.crossedEnemies = 0;
+        GUIManager.Instance.UpdateStatusGame(string.Empty, string.Empty);
+        this.racerPlayerHealth = 4;
+        GUIManager.Instance.ChangeStatePlayerHealth(false);
+        ResetAllObj();
+        GameManager.Instance.FinishGame();
+        this.generateListObstaclePrefab = true;
+    }
+
+    public void StopAllMyCoroutines()
+    {
+        base.StopCoroutine(this.moveSeperatorCoroutine);
+        base.StopCoroutine(this.moveRacerEnemyCoroutine);
+    }
+
+    public void StartMoveRight()
+    {
+        // The player is null between destruction and respawn, so input in that window is ignored.
+        if (this.racerPlayer)
+        {
+            this.racerPlayer.GetComponent<RacerThreeController>().racerStatus = RacerStatus.MoveRight;
+        }
+    }
+
+    public void StartMoveLeft()
+    {
+        if (this.racerPlayer)
+        {
+            this.racerPlayer.GetComponent<RacerThreeController>().racerStatus = RacerStatus.MoveLeft;
+        }
+    }
+
+    public void EndMove()
+    {
+        if (this.racerPlayer)
+        {
+            this.racerPlayer.GetComponent<RacerThreeController>().racerStatus = RacerStatus.Idle;
+        }
+    }
+
+    public void StartMoveEnemiesFast()
+    {
+        this.moveFast = true;
+        this.seperatorsMoveTimer = SaveManager.seperatorsMoveFastTimer;
+        this.racerEnemyMoveTimer = SaveManager.racerEnemyMoveFastTimer;
+        AudioManager.Instance.PlayHighSpeed();
+    }
+
+    public void EndMoveEnemiesFast()
+    {
+        this.moveFast = false;
+        this.seperatorsMoveTimer = SaveManager.seperatorsMoveTimer;
+        this.racerEnemyMoveTimer = SaveManager.racerEnemyMoveTimer;
+        AudioManager.Instance.StopHighSpeed();
+    }
+}
