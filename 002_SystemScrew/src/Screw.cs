@@ -158,7 +158,7 @@ namespace SystemScrew
                 chars[i] = chars[chars.Length - 1 - i];
                 chars[chars.Length - 1 - i] = x;
             }
-            return Xor(Xor(a, ""), new String(chars));
+            return Xor(a, new String(chars));
         }
     }
 }

@@ -1,0 +1,14 @@
+/// <summary>
+/// The play code behind this manager is not part of this source; the shell only ends its game.
+/// </summary>
+public class SnakeManager : Singleton<SnakeManager>
+{
+    protected SnakeManager()
+    {
+    }
+
+    public void FinishGame()
+    {
+        Singleton<GameManager>.Instance.FinishGame();
+    }
+}

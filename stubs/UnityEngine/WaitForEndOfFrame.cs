@@ -1,0 +1,7 @@
+// Stand-in for Unity's WaitForEndOfFrame: a coroutine resumes at the end of the frame.
+namespace UnityEngine
+{
+    public class WaitForEndOfFrame
+    {
+    }
+}
