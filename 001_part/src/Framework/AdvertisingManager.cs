@@ -1,11 +1,8 @@
+// Stand-in for the ad network, which is not part of this build: no ad is shown and it closes at once.
 using UnityEngine;
 
 namespace Framework
 {
-    /// <summary>
-    /// Stand-in for the ad network, which is not part of this build: no ad is shown and it closes
-    /// at once.
-    /// </summary>
     public class AdvertisingManager : Singleton<AdvertisingManager>
     {
         protected AdvertisingManager()

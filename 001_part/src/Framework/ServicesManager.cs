@@ -1,10 +1,8 @@
+// Stand-in for the sign-in and leaderboard service, which is not part of this build.
 using UnityEngine;
 
 namespace Framework
 {
-    /// <summary>
-    /// Stand-in for the sign-in and leaderboard service, which is not part of this build.
-    /// </summary>
     public class ServicesManager : Singleton<ServicesManager>
     {
         protected ServicesManager()

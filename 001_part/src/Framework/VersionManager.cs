@@ -1,8 +1,8 @@
+// Stand-in for the store's version check: the store is a server and is not part of this build.
 namespace Framework
 {
     /// <summary>
-    /// Stand-in for the store's version check: the store is a server and is not part of this build,
-    /// so the scene sets versionCodeOnStore.
+    /// The scene sets versionCodeOnStore, the version that the store offers.
     /// </summary>
     public class VersionManager : Singleton<VersionManager>
     {
