@@ -51,6 +51,15 @@ public abstract class SceneTest
         return TextScreen.Draw();
     }
 
+    /// <summary>
+    /// The brick screen alone, without the display above it.
+    /// </summary>
+    protected static string Bricks()
+    {
+        string screen = Screen();
+        return screen.Substring(screen.IndexOf('|'));
+    }
+
     protected static string SavedLines()
     {
         return string.Join(" ", File.ReadAllLines(Path.Combine(SaveFolder, "save.txt")));

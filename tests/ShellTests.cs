@@ -104,7 +104,7 @@ public class ShellTests : SceneTest
         Launch("Racing");
         Run("wait 1", "GUIManager.PressStartPauseGame");
         Assert.Contains("pause on, icon lit, PAUSE text shown blinking", Screen());
-        string road = Screen().Substring(Screen().IndexOf('|'));
+        string road = Bricks();
         HashSet<bool> shown = new HashSet<bool>();
         for (int i = 0; i < 20; i++)
         {
@@ -112,7 +112,7 @@ public class ShellTests : SceneTest
             shown.Add(gui.pauseNotification.enabled);
         }
         Assert.Equal(2, shown.Count);
-        Assert.Equal(road, Screen().Substring(Screen().IndexOf('|')));
+        Assert.Equal(road, Bricks());
 
         WaitUntil(() => !gui.pauseNotification.enabled, 1);
         Run("GUIManager.PressStartPauseGame", "GUIManager.PressEnter");
@@ -275,7 +275,7 @@ public class ShellTests : SceneTest
         Run("GUIManager.ShowGridWin");
         Assert.Contains("|.#.#.#.#.#|\n|#.#.#.#.#.|", Screen());
         Run("wait 3.5");
-        Assert.DoesNotContain("#", Screen().Substring(Screen().IndexOf('|')));
+        Assert.DoesNotContain("#", Bricks());
 
         Launch("Racing");
         Assert.Contains("g o a l 0/50  lives oooo", Screen());

@@ -58,11 +58,12 @@ public class RacingTwoManager : Singleton<RacingTwoManager>
     /// </summary>
     public Transform GetTransformAtGridPosition(Vector2 pos, Transform racer)
     {
-        if (!IsInsideGrid(pos) || grid[(int)pos.x, (int)pos.y] == null || grid[(int)pos.x, (int)pos.y].parent == racer)
+        if (!IsInsideGrid(pos))
         {
             return null;
         }
-        return grid[(int)pos.x, (int)pos.y];
+        Transform cell = grid[(int)pos.x, (int)pos.y];
+        return cell != null && cell.parent == racer ? null : cell;
     }
 
     private bool IsInsideGrid(Vector2 pos)
