@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
@@ -46,7 +47,7 @@ public static class Program
         string[] words = line.Split(' ');
         if (words[0] == "wait")
         {
-            Wait(float.Parse(words[1]));
+            Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
             return;
         }
         if (words[0] == "down")

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -280,7 +281,13 @@ public class ShellTests : SceneTest
         Launch("Racing");
         Assert.Contains("g o a l 0/50  lives oooo", Screen());
         Assert.Contains("boy in action", Screen());
-        Run("wait 2");
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Run("wait 1.5");
+        string screen = Screen();
+        Run("wait 0.5");
+        CultureInfo.CurrentCulture = culture;
+        Assert.Contains("boy in action", screen);
         Assert.Contains("boy idle", Screen());
         Run("GUIManager.PressExitBtn");
         Choose("Racing", 10, 10);
