@@ -67,7 +67,7 @@ public class ScrewTests
     }
 
     [Fact]
-    public void ProgressRunsFromZeroOnUnscaledTimeAndStallsOnScaledTimeWhilePaused()
+    public void ProgressRunsFromZeroToOneOnUnscaledTimeAndStallsOnScaledTimeWhilePaused()
     {
         List<float> scaled = new List<float>();
         List<float> unscaled = new List<float>();
@@ -77,8 +77,12 @@ public class ScrewTests
         Program.Wait(0.6f);
         Assert.True(completed);
         Assert.Equal(0f, unscaled[0]);
-        Assert.InRange(unscaled[unscaled.Count - 1], 0.95f, 1f);
+        Assert.Equal(1f, unscaled[unscaled.Count - 1]);
         Assert.All(scaled, p => Assert.Equal(0f, p));
+
+        List<float> instant = new List<float>();
+        host.StartCoroutine(screw.CheckConnectionIsReadyToBegin(p => instant.Add(p), 0f, true, null));
+        Assert.Equal(new[] { 1f }, instant);
     }
 
     [Fact]

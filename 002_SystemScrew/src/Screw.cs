@@ -34,15 +34,16 @@ namespace SystemScrew
         {
             var elapsed = 0.0f;
 
-            while (elapsed <= duration)
+            while (elapsed < duration)
             {
-                // Progress starts at 0 and may end below 1, e.g. duration 1 with 0.3s steps
-                // reports 0, 0.3, 0.6, 0.9. A zero duration gives 0/0 on the first call.
+                // Progress starts at 0 and ends at 1, e.g. duration 1 with 0.3s steps reports 0,
+                // 0.3, 0.6, 0.9, 1. A zero duration reports 1 alone.
                 func(elapsed / duration);
                 // Unscaled time keeps it running while timeScale is 0.
                 elapsed += realtime ? Time.unscaledDeltaTime : Time.deltaTime;
                 yield return null;
             }
+            func(1f);
 
             if (onComplete != null)
             {
