@@ -21,14 +21,14 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
     public GameObject firstObstaclePrefab;
     public List<GameObject> listObstaclesPrefab = new List<GameObject>();
     public List<GameObject> listBaseObstaclePrefab;
-    private const int girdMaxHeight = 20;
+    private const int gridMaxHeight = 20;
     private const int gridWidth = 9;
     private const int gridHeight = 4;
     /// <summary>
     /// Indexed [x, y]; only rows 0-3 are tracked, so obstacle cells above y = 3 are never stored
     /// and cannot collide.
     /// </summary>
-    private Transform[,] grid = new Transform[9, 4];
+    private Transform[,] grid = new Transform[gridWidth, gridHeight];
 
     private GameObject racerPlayer;
     private const int SeperatorsMaxCount = 5;
@@ -111,8 +111,8 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         listObstaclesPrefab.Clear();
         for (int i = 0; i < listBaseObstaclePrefab.Count; i++)
         {
-            EnemyRacingThree component = listBaseObstaclePrefab[i].GetComponent<EnemyRacingThree>();
-            for (int j = 0; j < (int)component.countInLevel[SaveManager.level - 1]; j++)
+            EnemyRacingThree obstacle = listBaseObstaclePrefab[i].GetComponent<EnemyRacingThree>();
+            for (int j = 0; j < (int)obstacle.countInLevel[SaveManager.level - 1]; j++)
             {
                 listObstaclesPrefab.Add(listBaseObstaclePrefab[i]);
             }
@@ -121,7 +121,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
 
     private void SpawnRacerPlayer()
     {
-        this.racerPlayer = (Instantiate(this.racerPlayerPrefab, new Vector3(4f, 2f, 0f), Quaternion.identity) as GameObject);
+        this.racerPlayer = Instantiate(this.racerPlayerPrefab, new Vector3(4f, 2f, 0f), Quaternion.identity);
     }
 
     /// <summary>
@@ -131,9 +131,9 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
     /// </summary>
     public void UpdateGrid(Transform racer)
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < gridHeight; i++)
         {
-            for (int j = 0; j < 9; j++)
+            for (int j = 0; j < gridWidth; j++)
             {
                 if (this.grid[j, i] != null && this.grid[j, i].parent == racer)
                 {
@@ -141,25 +141,25 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
                 }
             }
         }
-        foreach (Transform transform in racer)
+        foreach (Transform child in racer)
         {
-            Vector2 vector = FunctionLibrary.Round(transform.position);
-            if (0f <= vector.y && vector.y < 4f)
+            Vector2 pos = FunctionLibrary.Round(child.position);
+            if (0f <= pos.y && pos.y < gridHeight)
             {
-                this.grid[(int)vector.x, (int)vector.y] = transform;
+                this.grid[(int)pos.x, (int)pos.y] = child;
             }
         }
     }
 
     private void SpawnSeparators()
     {
-        int num = 0;
+        int posY = 0;
         // Five separators 5 units apart at y = 0, 5, 10, 15, 20; wrapping by +25 at y = -4 keeps
         // that 5-unit spacing in a 25-unit cycle.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < SeperatorsMaxCount; i++)
         {
-            this.listSparatorsRight.Add(Instantiate(this.separatorPrefab, new Vector3(9f, (float)num, 0f), Quaternion.identity) as GameObject);
-            num += 5;
+            this.listSparatorsRight.Add(Instantiate(this.separatorPrefab, new Vector3(9f, posY, 0f), Quaternion.identity));
+            posY += 5;
         }
         this.moveSeperatorCoroutine = MoveSeperators();
         StartCoroutine(this.moveSeperatorCoroutine);
@@ -183,42 +183,41 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         // live one.
         this.moveSeperatorCoroutine = MoveSeperators();
         StartCoroutine(this.moveSeperatorCoroutine);
-        yield break;
     }
 
     private void SpawnFirstObstacle()
     {
-        GameObject gameObject = Instantiate(this.firstObstaclePrefab, new Vector3(0f, 20f, 0f), Quaternion.identity) as GameObject;
-        listObstacles.Add(gameObject);
-        UpdateGrid(gameObject.transform);
+        GameObject obstacle = Instantiate(this.firstObstaclePrefab, new Vector3(0f, gridMaxHeight, 0f), Quaternion.identity);
+        listObstacles.Add(obstacle);
+        UpdateGrid(obstacle.transform);
     }
 
     private void SpawnNexObstacle()
     {
-        EnemyRacingThree component = this.listObstacles[this.listObstacles.Count - 1].GetComponent<EnemyRacingThree>();
+        EnemyRacingThree lastObstacle = this.listObstacles[this.listObstacles.Count - 1].GetComponent<EnemyRacingThree>();
         // The gap is 9 or 10 units; when the previous obstacle's two last dots are 3 columns
         // apart, higher speeds widen it to 10, 11 or 12, giving more rows to get past it.
-        int num = UnityEngine.Random.Range(9, 11);
-        if (component.lastDots.Count == 2 && Mathf.Abs((int)component.lastDots[0].position.x - (int)component.lastDots[1].position.x) == 3)
+        int gap = UnityEngine.Random.Range(9, 11);
+        if (lastObstacle.lastDots.Count == 2 && Mathf.Abs((int)lastObstacle.lastDots[0].position.x - (int)lastObstacle.lastDots[1].position.x) == 3)
         {
             if (SaveManager.speed >= 9)
             {
-                num = 12;
+                gap = 12;
             }
             else if (SaveManager.speed >= 7)
             {
-                num = 11;
+                gap = 11;
             }
             else if (SaveManager.speed >= 4)
             {
-                num = 10;
+                gap = 10;
             }
         }
-        Vector3 position = new Vector3(0f, component.transform.position.y + (float)num, 0f);
+        Vector3 position = new Vector3(0f, lastObstacle.transform.position.y + gap, 0f);
         int index = UnityEngine.Random.Range(0, this.listObstaclesPrefab.Count);
-        GameObject gameObject = Instantiate(this.listObstaclesPrefab[index], position, Quaternion.identity) as GameObject;
-        this.listObstacles.Add(gameObject);
-        UpdateGrid(gameObject.transform);
+        GameObject obstacle = Instantiate(this.listObstaclesPrefab[index], position, Quaternion.identity);
+        this.listObstacles.Add(obstacle);
+        UpdateGrid(obstacle.transform);
     }
 
     private IEnumerator MoveObstacles()
@@ -241,7 +240,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
                 isCollision = true;
                 // Only the separators are stopped here; the obstacle coroutine ends by not
                 // starting its next instance.
-                base.StopCoroutine(this.moveSeperatorCoroutine);
+                StopCoroutine(this.moveSeperatorCoroutine);
                 this.RacerPlayerIsDestroy();
                 break;
             }
@@ -276,13 +275,12 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         }
         // Spawns when the newest obstacle reaches y = 16, keeping the next one off-screen at 25 to
         // 28.
-        if (this.listObstacles[this.listObstacles.Count - 1].transform.position.y + 4f == 20f)
+        if (this.listObstacles[this.listObstacles.Count - 1].transform.position.y + 4f == gridMaxHeight)
         {
             this.SpawnNexObstacle();
         }
         this.moveRacerEnemyCoroutine = MoveObstacles();
         StartCoroutine(this.moveRacerEnemyCoroutine);
-        yield break;
     }
 
     private bool CheckCollision(EnemyRacingThree obstacle)
@@ -291,8 +289,8 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         {
             // Each last dot is tested two rows lower, the row the player's parts occupy beneath
             // it.
-            Transform transformAtGridPosition = this.GetTransformAtGridPosition(new Vector2(obstacle.lastDots[i].position.x, obstacle.lastDots[i].position.y - 2f));
-            if (transformAtGridPosition != null && transformAtGridPosition.parent == this.racerPlayer.transform)
+            Transform cell = this.GetTransformAtGridPosition(new Vector2(obstacle.lastDots[i].position.x, obstacle.lastDots[i].position.y - 2f));
+            if (cell != null && cell.parent == this.racerPlayer.transform)
             {
                 return true;
             }
@@ -303,7 +301,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
     public Transform GetTransformAtGridPosition(Vector2 pos)
     {
         // Rows outside 0-3 return null; x is not range-checked and must be within 0-8.
-        if (pos.y > 3f || pos.y < 0f)
+        if (pos.y > gridHeight - 1 || pos.y < 0f)
         {
             return null;
         }
@@ -339,20 +337,19 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
             // separators and obstacles from scratch.
             StartCoroutine(FunctionLibrary.CallAfterShowGridEnd(StartGame));
         }
-        yield break;
     }
     
     private void ShowDestroyRacerEffect(Vector2 pos)
     {
-        GameObject gameObject = Instantiate(this.destroyRacerEffectPrefab, pos, Quaternion.identity) as GameObject;
-        Destroy(gameObject, 1.2f);
+        GameObject endObj = Instantiate(this.destroyRacerEffectPrefab, pos, Quaternion.identity);
+        Destroy(endObj, 1.2f);
     }
 
     private void ResetAllObj()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < gridHeight; i++)
         {
-            for (int j = 0; j < 9; j++)
+            for (int j = 0; j < gridWidth; j++)
             {
                 this.grid[j, i] = null;
             }
@@ -361,11 +358,11 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         {
             Destroy(this.racerPlayer);
         }
-        foreach (GameObject gameObject in this.listSparatorsRight)
+        foreach (GameObject separator in this.listSparatorsRight)
         {
-            if (gameObject != null)
+            if (separator != null)
             {
-                Destroy(gameObject);
+                Destroy(separator);
             }
         }
         this.listSparatorsRight.Clear();
@@ -495,8 +492,8 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
 
     public void StopAllMyCoroutines()
     {
-        base.StopCoroutine(this.moveSeperatorCoroutine);
-        base.StopCoroutine(this.moveRacerEnemyCoroutine);
+        StopCoroutine(this.moveSeperatorCoroutine);
+        StopCoroutine(this.moveRacerEnemyCoroutine);
     }
 
     public void StartMoveRight()
