@@ -57,9 +57,8 @@ public class RacingManager : Singleton<RacingManager>
 		
 		isPlaying = true;
 		
-		// Speed and level both at 10 means endless mode, with no goal shown. SeperatorsMaxCount
-		// doubles as the cap for both.
-		if(SaveManager.speed == SeperatorsMaxCount && SaveManager.level == SeperatorsMaxCount)
+		// Speed and level both at 10 means endless mode, with no goal shown.
+		if(SaveManager.speed == 10 && SaveManager.level == 10)
             Singleton<GUIManager>.Instance.UpdateStatusGame("E n d l e s s", string.Empty);
 		else Singleton<GUIManager>.Instance.UpdateStatusGame("g o a l", crossedEnemies + "/" + goal);
 		
@@ -80,7 +79,7 @@ public class RacingManager : Singleton<RacingManager>
 	void SpawnRacerPlayer()
 	{
 		// The player starts in the left lane (x = 3), spanning the grid rows.
-		racerPlayer = GameObject.Instantiate(racerPlayerPrefab, new Vector3(3, 2, 0), Quaternion.identity) as GameObject;
+		racerPlayer = GameObject.Instantiate(racerPlayerPrefab, new Vector3(3, 2, 0), Quaternion.identity);
 	}
 	
 	void SpawnSeparators()
@@ -91,7 +90,7 @@ public class RacingManager : Singleton<RacingManager>
 		// column repeats every 25 units.
 		for(int i=0; i<SeperatorsMaxCount/2; i++)
 		{
-			listSparatorsLeft.Add(GameObject.Instantiate(separatorPrefab, new Vector3(0, posY, 0), Quaternion.identity) as GameObject);
+			listSparatorsLeft.Add(GameObject.Instantiate(separatorPrefab, new Vector3(0, posY, 0), Quaternion.identity));
 			
 			posY += 5;
 		}
@@ -100,7 +99,7 @@ public class RacingManager : Singleton<RacingManager>
 		
 		for(int j=0; j<SeperatorsMaxCount/2; j++)
 		{
-			listSparatorsRight.Add(GameObject.Instantiate(separatorPrefab, new Vector3(9, posY, 0), Quaternion.identity) as GameObject);
+			listSparatorsRight.Add(GameObject.Instantiate(separatorPrefab, new Vector3(9, posY, 0), Quaternion.identity));
 			
 			posY += 5;
 		}
@@ -137,7 +136,7 @@ public class RacingManager : Singleton<RacingManager>
 		{
 			// All enemies spawn at (3, 22). Enemy 0 keeps that spot as the anchor, and each later
 			// one is placed relative to the one before it.
-			racerEnemies.Add(GameObject.Instantiate(racerEnemyPrefab, new Vector3(3, 22, 0), Quaternion.identity) as GameObject);
+			racerEnemies.Add(GameObject.Instantiate(racerEnemyPrefab, new Vector3(3, 22, 0), Quaternion.identity));
 		}
 		
 		for(int i=1; i<racerEnemies.Count; i++)
@@ -194,7 +193,7 @@ public class RacingManager : Singleton<RacingManager>
 					crossedEnemies = 0;
 					LevelUpSpeedUp();
 				}
-				if(SaveManager.speed == SeperatorsMaxCount && SaveManager.level == SeperatorsMaxCount)
+				if(SaveManager.speed == 10 && SaveManager.level == 10)
                     Singleton<GUIManager>.Instance.UpdateStatusGame("E n d l e s s", string.Empty);
                 else
                     Singleton<GUIManager>.Instance.UpdateStatusGame("g o a l", crossedEnemies + "/" + goal);
@@ -329,7 +328,7 @@ public class RacingManager : Singleton<RacingManager>
 	
 	void ShowDestroyRacerEffect(Vector2 pos)
 	{
-		GameObject endObj = GameObject.Instantiate(destroyRacerEffectPrefab, pos, Quaternion.identity) as GameObject;
+		GameObject endObj = GameObject.Instantiate(destroyRacerEffectPrefab, pos, Quaternion.identity);
 		Destroy (endObj, 1.2f);
 	}
 	
@@ -393,9 +392,9 @@ public class RacingManager : Singleton<RacingManager>
 		// and once both are at 10 nothing changes.
 		if(!levelIsUp)
 		{
-			if(SaveManager.level == SeperatorsMaxCount)
+			if(SaveManager.level == 10)
 			{
-				if(SaveManager.speed == SeperatorsMaxCount)
+				if(SaveManager.speed == 10)
 				{
 				}
 				else
@@ -426,9 +425,9 @@ public class RacingManager : Singleton<RacingManager>
 		{
 			StartCoroutine (Optimize());
 			
-			if(SaveManager.speed == SeperatorsMaxCount)
+			if(SaveManager.speed == 10)
 			{
-				if(SaveManager.level == SeperatorsMaxCount)
+				if(SaveManager.level == 10)
 				{
 				}
 				else
