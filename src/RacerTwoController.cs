@@ -35,44 +35,44 @@ public class RacerTwoController : MonoBehaviour
     {
         // Moves first and reverts if invalid, since validation reads the rounded child positions
         // at the new spot.
-        base.transform.position += new Vector3(1f, 0f, 0f);
+        this.transform.position += new Vector3(1f, 0f, 0f);
         if (this.CheckValidPos())
         {
             // The grid is updated only after a valid move, so a rejected step leaves the old cells
             // registered.
-            RacingTwoManager.Instance.UpdateGrid(base.transform);
+            RacingTwoManager.Instance.UpdateGrid(this.transform);
         }
         else
         {
-            base.transform.position += new Vector3(-1f, 0f, 0f);
+            this.transform.position += new Vector3(-1f, 0f, 0f);
         }
     }
 
     private void MoveLeft()
     {
-        base.transform.position += new Vector3(-1f, 0f, 0f);
+        this.transform.position += new Vector3(-1f, 0f, 0f);
         if (this.CheckValidPos())
         {
-            RacingTwoManager.Instance.UpdateGrid(base.transform);
+            RacingTwoManager.Instance.UpdateGrid(this.transform);
         }
         else
         {
-            base.transform.position += new Vector3(1f, 0f, 0f);
+            this.transform.position += new Vector3(1f, 0f, 0f);
         }
     }
 
     private bool CheckValidPos()
     {
         // Casting truncates, so a fractional x just inside the bounds still counts as that column.
-        if ((int)base.transform.position.x > rightPosRacer || (int)this.transform.position.x < this.leftPosRacer)
+        if ((int)this.transform.position.x > this.rightPosRacer || (int)this.transform.position.x < this.leftPosRacer)
         {
             return false;
         }
-        foreach (Transform transform in base.transform)
+        foreach (Transform child in this.transform)
         {
-            Vector2 pos = FunctionLibrary.Round(transform.position);
+            Vector2 pos = FunctionLibrary.Round(child.position);
             // Any occupied cell, checked by the manager against this racer, blocks the move.
-            if (RacingTwoManager.Instance.GetTransformAtGridPosition(pos, base.transform) != null)
+            if (RacingTwoManager.Instance.GetTransformAtGridPosition(pos, this.transform) != null)
             {
                 return false;
             }
