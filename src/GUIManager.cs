@@ -149,8 +149,7 @@ public class GUIManager : Singleton<GUIManager>
         {
             // Building a fresh SpriteState replaces the whole state. Only the pressed sprite is
             // set, and the other transition sprites are left empty.
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedBlue_Yellow;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -186,8 +185,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Pink;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -222,8 +220,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Black;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -258,8 +255,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Blue;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -294,8 +290,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Green;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -330,8 +325,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Red;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -366,8 +360,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Purple;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -402,8 +395,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Orange;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -438,8 +430,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Blue2;
             listPressedButtonControl[i].spriteState = spriteState;
         }
@@ -474,8 +465,7 @@ public class GUIManager : Singleton<GUIManager>
 
         for (int i = 0; i < listPressedButtonControl.Count; i++)
         {
-            SpriteState spriteState;
-            spriteState = new SpriteState();
+            SpriteState spriteState = new SpriteState();
             spriteState.pressedSprite = ControlBtnPressedYellow_Green2;
             listPressedButtonControl[i].spriteState = spriteState;
         }
