@@ -23,8 +23,8 @@ public class RacingManager : Singleton<RacingManager>
 	
 	GameObject racerPlayer;
 	
-	List<GameObject> listSparatorsLeft = new List<GameObject>();
-	List<GameObject> listSparatorsRight = new List<GameObject>();
+	List<GameObject> listSeparatorsLeft = new List<GameObject>();
+	List<GameObject> listSeparatorsRight = new List<GameObject>();
 	const int SeperatorsMaxCount = 10;
 	float seperatorsMoveTimer;
 	
@@ -90,7 +90,7 @@ public class RacingManager : Singleton<RacingManager>
 		// column repeats every 25 units.
 		for(int i=0; i<SeperatorsMaxCount/2; i++)
 		{
-			listSparatorsLeft.Add(GameObject.Instantiate(separatorPrefab, new Vector3(0, posY, 0), Quaternion.identity));
+			listSeparatorsLeft.Add(GameObject.Instantiate(separatorPrefab, new Vector3(0, posY, 0), Quaternion.identity));
 			
 			posY += 5;
 		}
@@ -99,7 +99,7 @@ public class RacingManager : Singleton<RacingManager>
 		
 		for(int j=0; j<SeperatorsMaxCount/2; j++)
 		{
-			listSparatorsRight.Add(GameObject.Instantiate(separatorPrefab, new Vector3(9, posY, 0), Quaternion.identity));
+			listSeparatorsRight.Add(GameObject.Instantiate(separatorPrefab, new Vector3(9, posY, 0), Quaternion.identity));
 			
 			posY += 5;
 		}
@@ -116,15 +116,15 @@ public class RacingManager : Singleton<RacingManager>
 			
 			yield return new WaitForSeconds(seperatorsMoveTimer);
 			
-			for(int i=0; i<listSparatorsLeft.Count; i++)
+			for(int i=0; i<listSeparatorsLeft.Count; i++)
 			{
-				listSparatorsLeft[i].transform.position += new Vector3(0, -1, 0);
-				listSparatorsRight[i].transform.position += new Vector3(0, -1, 0);
+				listSeparatorsLeft[i].transform.position += new Vector3(0, -1, 0);
+				listSeparatorsRight[i].transform.position += new Vector3(0, -1, 0);
 				
-				if((int)listSparatorsLeft[i].transform.position.y == -4)
+				if((int)listSeparatorsLeft[i].transform.position.y == -4)
 				{
-					listSparatorsLeft[i].transform.position += new Vector3(0, 25, 0);
-					listSparatorsRight[i].transform.position += new Vector3(0, 25, 0);
+					listSeparatorsLeft[i].transform.position += new Vector3(0, 25, 0);
+					listSeparatorsRight[i].transform.position += new Vector3(0, 25, 0);
 				}
 			}
 		}
@@ -371,17 +371,17 @@ public class RacingManager : Singleton<RacingManager>
 		}
 		racerEnemies.Clear();
 		
-		foreach(GameObject goLeft in listSparatorsLeft)
+		foreach(GameObject goLeft in listSeparatorsLeft)
 		{
 			if(goLeft != null) Destroy(goLeft);
 		}
-		listSparatorsLeft.Clear();
+		listSeparatorsLeft.Clear();
 		
-		foreach(GameObject goRight in listSparatorsRight)
+		foreach(GameObject goRight in listSeparatorsRight)
 		{
 			if(goRight != null) Destroy(goRight);
 		}
-		listSparatorsRight.Clear();
+		listSeparatorsRight.Clear();
 		
         Singleton<AudioManager>.Instance.StopHighSpeed();
 	}

@@ -32,7 +32,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
 
     private GameObject racerPlayer;
     private const int SeperatorsMaxCount = 5;
-    private List<GameObject> listSparatorsRight = new List<GameObject>();
+    private List<GameObject> listSeparatorsRight = new List<GameObject>();
     private float seperatorsMoveTimer;
     private float racerEnemyMoveTimer;
     private List<GameObject> listObstacles = new List<GameObject>();
@@ -96,7 +96,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         UpdateGrid(racerPlayer.transform);
         SpawnSeparators();
         SpawnFirstObstacle();
-        SpawnNexObstacle();
+        SpawnNextObstacle();
         this.moveRacerEnemyCoroutine = MoveObstacles();
         StartCoroutine(this.moveRacerEnemyCoroutine);
     }
@@ -104,7 +104,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
     /// <summary>
     /// Repeats each base prefab countInLevel[level - 1] times, so a uniform random pick is weighted
     /// by those counts. SaveManager.level must be 1 or more, and an all-zero row leaves the list
-    /// empty, which would make SpawnNexObstacle index out of range.
+    /// empty, which would make SpawnNextObstacle index out of range.
     /// </summary>
     private void GenerateListObstaclePrefab()
     {
@@ -158,7 +158,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         // that 5-unit spacing in a 25-unit cycle.
         for (int i = 0; i < SeperatorsMaxCount; i++)
         {
-            this.listSparatorsRight.Add(Instantiate(this.separatorPrefab, new Vector3(9f, posY, 0f), Quaternion.identity));
+            this.listSeparatorsRight.Add(Instantiate(this.separatorPrefab, new Vector3(9f, posY, 0f), Quaternion.identity));
             posY += 5;
         }
         this.moveSeperatorCoroutine = MoveSeperators();
@@ -171,12 +171,12 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         // without restarting the coroutine.
         yield return new WaitForSeconds(this.seperatorsMoveTimer);
         
-        for (int i = 0; i < this.listSparatorsRight.Count; i++)
+        for (int i = 0; i < this.listSeparatorsRight.Count; i++)
         {
-            this.listSparatorsRight[i].transform.position += new Vector3(0f, -1f, 0f);
-            if ((int)this.listSparatorsRight[i].transform.position.y == -4)
+            this.listSeparatorsRight[i].transform.position += new Vector3(0f, -1f, 0f);
+            if ((int)this.listSeparatorsRight[i].transform.position.y == -4)
             {
-                this.listSparatorsRight[i].transform.position += new Vector3(0f, 25f, 0f);
+                this.listSeparatorsRight[i].transform.position += new Vector3(0f, 25f, 0f);
             }
         }
         // Each tick starts a fresh instance and stores it, so StopCoroutine always targets the
@@ -192,7 +192,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         UpdateGrid(obstacle.transform);
     }
 
-    private void SpawnNexObstacle()
+    private void SpawnNextObstacle()
     {
         EnemyRacingThree lastObstacle = this.listObstacles[this.listObstacles.Count - 1].GetComponent<EnemyRacingThree>();
         // The gap is 9 or 10 units; when the previous obstacle's two last dots are 3 columns
@@ -277,7 +277,7 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         // 28.
         if (this.listObstacles[this.listObstacles.Count - 1].transform.position.y + 4f == gridMaxHeight)
         {
-            this.SpawnNexObstacle();
+            this.SpawnNextObstacle();
         }
         this.moveRacerEnemyCoroutine = MoveObstacles();
         StartCoroutine(this.moveRacerEnemyCoroutine);
@@ -358,14 +358,14 @@ public class RacingThreeManager : Singleton<RacingThreeManager>
         {
             Destroy(this.racerPlayer);
         }
-        foreach (GameObject separator in this.listSparatorsRight)
+        foreach (GameObject separator in this.listSeparatorsRight)
         {
             if (separator != null)
             {
                 Destroy(separator);
             }
         }
-        this.listSparatorsRight.Clear();
+        this.listSeparatorsRight.Clear();
         for (int k = 0; k < this.listObstacles.Count; k++)
         {
             if (this.listObstacles[k] != null)
